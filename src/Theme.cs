@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Theme : MonoBehaviour
+{
+    public GameObject Coin;
+    public float SpaceOfCoin = 1.5f;
+}
