@@ -48,6 +48,7 @@ public class RoadManager : Singleton<RoadManager>
         {
 
             livingSegments[1].OnCarEnter?.Invoke(livingSegments[1], livingSegments[0]);
+            livingSegments[1].OnCarOut?.Invoke(livingSegments[1], livingSegments[0]);
             removedSegments.Add(livingSegments[0]);
             livingSegments.RemoveAt(0);
 
@@ -104,11 +105,11 @@ public class RoadManager : Singleton<RoadManager>
         if(newSegment==null)
         {
             newSegment = Object.Instantiate(targetSegment);
+            newSegment.OnCarEnter.AddListener(Singleton<Car>.Instance.OnCarEnterSegment);
+            newSegment.OnCarTrasition.AddListener(Singleton<Car>.Instance.OnCarTransitionSegment);
+            newSegment.OnCarOut.AddListener(Singleton<Car>.Instance.OnCarOutSegment);
         }
        
-        newSegment.OnCarEnter.AddListener(Singleton<Car>.Instance.OnCarEnterSegment);
-        newSegment.OnCarTrasition.AddListener(Singleton<Car>.Instance.OnCarTransitionSegment);
-        newSegment.OnCarOut.AddListener(Singleton<Car>.Instance.OnCarOutSegment);
         newSegment.StartPos = newSegment.Paths.GetChild(0);
         newSegment.EndPos = newSegment.Paths.GetChild(newSegment.Paths.childCount - 1);
         newSegment.transform.position = startPos - newSegment.StartPos.localPosition;
