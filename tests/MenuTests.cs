@@ -8,10 +8,11 @@ public class MenuTests
         Play.Text("EnergyCrystalsText"), Play.Text("ToatalMileageText"), Play.Text("CarLevelText"), Play.Text("CarLevelDescriptionText"),
     };
 
-    static void Restart()
+    /// <summary>Saves the progress, then starts the menu again.</summary>
+    static void Saved(float crystals, float mileage = 0, float level = 1)
     {
-        Engine.LoadScene("Main");
-        Engine.Step();
+        SaveDateHandler.SaveGameData(new SaveData { EnergyCrystals = crystals, TotalMileage = mileage, CarData = new CarData(3, 3, 16, 6.5f, 6, 10, level, 50) });
+        Play.OpenMenu();
     }
 
     static MainSceneHUDManager Hud => Object.FindObjectOfType<MainSceneHUDManager>();
@@ -21,13 +22,7 @@ public class MenuTests
     {
         Play.Start();
         Assert.Equal(new[] { "0个", "行驶:0米", "Car Level:1级", "下一级需要50个水晶" }, Menu());
-
-        var data = SaveDateHandler.LoadGameData();
-        data.EnergyCrystals = 120;
-        data.TotalMileage = 345.8f;
-        data.CarData.currentLevel = 3;
-        SaveDateHandler.SaveGameData(data);
-        Restart();
+        Saved(120, 345.8f, 3);
         Assert.Equal(new[] { "120个", "行驶:345米", "Car Level:3级", "下一级需要150个水晶" }, Menu());
     }
 
@@ -35,38 +30,30 @@ public class MenuTests
     public void UpgradeNeedsMoreCrystalsThanLevelTimesFiftyAndIsSaved()
     {
         Play.Start();
-        var data = SaveDateHandler.LoadGameData();
-        data.EnergyCrystals = 50;
-        SaveDateHandler.SaveGameData(data);
-        Restart();
+        Saved(100, 0, 2);
         Hud.UpdateLevel();
-        Engine.Step();
-        Assert.Equal(new[] { "50个", "行驶:0米", "Car Level:1级", "下一级需要50个水晶" }, Menu());
+        Play.OpenMenu();
+        Assert.Equal(new[] { "100个", "行驶:0米", "Car Level:2级", "下一级需要100个水晶" }, Menu());
 
-        data.EnergyCrystals = 51;
-        SaveDateHandler.SaveGameData(data);
-        Restart();
+        Saved(101, 0, 2);
         Hud.UpdateLevel();
-        Restart();
-        Assert.Equal(new[] { "1个", "行驶:0米", "Car Level:2级", "下一级需要100个水晶" }, Menu());
+        Play.OpenMenu();
+        Assert.Equal(new[] { "1个", "行驶:0米", "Car Level:3级", "下一级需要150个水晶" }, Menu());
     }
 
     [Fact]
     public void RightMouseButtonClearsTheSave()
     {
         Play.Start();
-        var data = SaveDateHandler.LoadGameData();
-        data.EnergyCrystals = 80;
-        SaveDateHandler.SaveGameData(data);
-        Restart();
+        Saved(80);
         Engine.ClickMouse(0);
         Engine.Step();
-        Restart();
+        Play.OpenMenu();
         Assert.Equal("80个", Play.Text("EnergyCrystalsText"));
 
         Engine.ClickMouse(1);
         Engine.Step();
-        Restart();
-        Assert.Equal("0个", Play.Text("EnergyCrystalsText"));
+        Play.OpenMenu();
+        Assert.Equal(new[] { "0个", "行驶:0米", "Car Level:1级", "下一级需要50个水晶" }, Menu());
     }
 }

@@ -20,18 +20,28 @@ static class Play
         UnityEngine.Random.InitState(seed);
         Console.SetOut(Log = new StringWriter());
         Scenes.Register();
+        OpenMenu();
+    }
+
+    public static void OpenMenu()
+    {
         Engine.LoadScene("Main");
         Engine.Step();
     }
 
     /// <summary>From the menu's Play button to the car moving.</summary>
+    public static Car Drive()
+    {
+        Object.FindObjectOfType<MainSceneHUDManager>().PlayGame();
+        Run(1.1f);
+        return Car;
+    }
+
     public static Car StartRun(int seed = 1, SaveData save = null)
     {
         Start(seed);
         if (save != null) SaveDateHandler.SaveGameData(save);
-        Object.FindObjectOfType<MainSceneHUDManager>().PlayGame();
-        Run(1.1f);
-        return Car;
+        return Drive();
     }
 
     public static void Run(float seconds)

@@ -59,9 +59,10 @@ namespace UnityEngine
                         if (c is T t) yield return t;
         }
 
-        /// <summary>Runs one frame: Start, FixedUpdate, trigger messages, Update, coroutines and invokes, destroys.</summary>
+        /// <summary>Runs one frame: a scene load asked for, Start, FixedUpdate, trigger messages, Update, coroutines and invokes, destroys.</summary>
         public static void Step()
         {
+            if (pendingScene != null) LoadScene(pendingScene);
             var behaviours = new List<MonoBehaviour>(Components<MonoBehaviour>());
             foreach (var b in behaviours)
                 if (!b.started && Alive(b)) { b.started = true; Call(b, "Start"); }
@@ -72,7 +73,6 @@ namespace UnityEngine
             foreach (var d in s_Doomed.ToArray())
                 if (d.due <= Time.time + 0.0001f) { s_Doomed.Remove(d); Mark(d.obj); }
             frame++;
-            if (pendingScene != null) LoadScene(pendingScene);
         }
 
         static bool Alive(Component c) => !c.destroyed && c.gameObject.activeInHierarchy;
