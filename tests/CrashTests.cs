@@ -105,6 +105,8 @@ public class CrashTests
         car.CarStats.currentLife = 1;
         Play.SteerTo(Play.ObstacleAhead());
         Assert.True(Play.Until(() => Play.Lives == 0));
+        car.CarHitSomething();
+        Assert.Equal(0, Play.Lives);
         var coins = Singleton<GameManager>.Instance.AmountOfCoin;
         var mileage = 100 + (int)car.transform.position.z;
 

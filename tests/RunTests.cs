@@ -88,6 +88,7 @@ public class RunTests
     public void HoldingSpaceInTheAirFliesTheJetpackUntilTheFillRunsOutThenItRefills()
     {
         var car = Play.StartRun();
+        car.Invincible = true;
         var fill = Play.Find<Image>("JetpackFill");
         Engine.PressKey(KeyCode.Space, 0.5f);
         Play.Run(0.6f);
@@ -95,7 +96,7 @@ public class RunTests
 
         Engine.PressKey(KeyCode.UpArrow);
         Play.Run(0.1f);
-        Engine.PressKey(KeyCode.Space, 3);
+        Engine.PressKey(KeyCode.Space, 1.6f);
         Play.Run(0.75f);
         Assert.Equal(0.5f, fill.fillAmount, 1);
         Assert.True(car.transform.position.y > 2.1f);
@@ -103,10 +104,15 @@ public class RunTests
         Assert.Equal(0, fill.fillAmount);
         Assert.Equal(4.2f, car.transform.position.y, 3);
 
-        Play.Run(2);
+        Play.Run(0.7f);
         Assert.Equal(0, fill.fillAmount);
         Play.Run(1.5f);
         Assert.True(fill.fillAmount > 0.3f);
+
+        Assert.True(Play.Until(() => fill.fillAmount == 1 && car.IsGround, 3));
+        Engine.Touch(0, 200, 1);
+        Play.Run(0.8f);
+        Assert.True(car.transform.position.y > 3 && fill.fillAmount < 1);
     }
 
     [Fact]
