@@ -24,7 +24,8 @@ void Show(float now)
     foreach (var image in Engine.Components<Image>()) Line(image, image.fillAmount.ToString("F2", CultureInfo.InvariantCulture));
     var car = Object.FindObjectOfType<Car>();
     if (car)
-        Console.WriteLine($"[{now,7:F2}] Car at {car.transform.position}, lane {car.CurrentDirectionIndex}, lives {car.CarStats.currentLife}; "
+        Console.WriteLine($"[{now,7:F2}] Car at {car.transform.position} on {car.currentSegment.name}, lane {car.CurrentDirectionIndex}, lives {car.CarStats.currentLife}"
+            + $"{(car.CarPrefab.activeSelf ? "" : ", hidden")}{(car.ShieldPrefab.activeSelf ? ", shield" : "")}; "
             + $"camera z {car.camera.transform.position.z:F2}; curve {Shader.GetGlobalFloat(Shader.PropertyToID("_CurveStrength"))}");
 }
 
