@@ -45,8 +45,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
-        public static Color red => new Color { r = 1, a = 1 };
+        public static Color red => default;
     }
 
     public struct Bounds
