@@ -17,6 +17,7 @@ public class ObjetctiveTimeInSuspension : MonoBehaviour
         m_Objective = GetComponent<Objective>();
         m_Jetpack = FindObjectOfType<Jetpack>();
         m_TargetTimeInSuspension = TimeInSuspension * m_Objective.Level;
+        m_CurrentTimeInSuspension = m_Objective.Amount;
        if(string.IsNullOrEmpty(m_Objective.DescripationContentText))
         {
             m_Objective.DescripationContentText = "在游戏总共达到" + TimeInSuspension + "m ";

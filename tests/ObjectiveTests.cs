@@ -39,13 +39,13 @@ public class ObjectiveTests
     [Fact]
     public void CountersFollowTheRunAndTheTimeInTheAir()
     {
-        var car = Play.StartRun(save: Save(new ObjectiveData("累计里程", 300, 1), new ObjectiveData("滞空时间", 0, 1)));
+        var car = Play.StartRun(save: Save(new ObjectiveData("累计里程", 300, 1), new ObjectiveData("滞空时间", 5.2f, 1)));
         Engine.PressKey(KeyCode.UpArrow);
         Play.Run(0.1f);
         Engine.PressKey(KeyCode.Space, 1.2f);
         Play.Run(1.2f);
         Assert.Equal((int)(300 + car.transform.position.z) + "/1000m", Toast("累计里程").CounterText.text);
-        Assert.Equal("1/10s", Toast("滞空时间").CounterText.text);
+        Assert.Equal("6/10s", Toast("滞空时间").CounterText.text);
     }
 
     [Fact]
