@@ -160,6 +160,10 @@ public class Car : Singleton<Car>
 
     float m_LastJumpTime = 0;
 
+    IEnumerator m_HitSomethingRoutine;
+
+    IEnumerator m_InvincibleRoutine;
+
 
     // Start is called before the first frame update
 
@@ -187,6 +191,8 @@ public class Car : Singleton<Car>
 
     {
 
+        float chosenGroundCheckDistance = IsGround ? GroundCheckDistance : K_GroundCheckDistanceInAir;
+
         IsGround = false;
 
 
@@ -202,8 +208,6 @@ public class Car : Singleton<Car>
         if (Time.time > this.m_LastJumpTime + K_JumpGroundingPreventTime)
 
         {
-
-            float chosenGroundCheckDistance = IsGround ? GroundCheckDistance : K_GroundCheckDistanceInAir;
 
 
 
@@ -526,7 +530,7 @@ public class Car : Singleton<Car>
 
 
 
-        if ((characterDelta > 0) && (targetSegment.WidthAmout / 2 >= CurrentDirectionIndex)&& (IsJump))
+        if ((characterDelta > 0) && (targetSegment.WidthAmout / 2 >= Mathf.Abs(CurrentDirectionIndex))&& (IsJump))
         {
 
 
@@ -692,11 +696,11 @@ public class Car : Singleton<Car>
 
 
 
-        StopCoroutine(HitSomethingHandle());
+        if (m_HitSomethingRoutine != null) StopCoroutine(m_HitSomethingRoutine);
 
+        m_HitSomethingRoutine = HitSomethingHandle();
 
-
-        StartCoroutine(HitSomethingHandle());
+        StartCoroutine(m_HitSomethingRoutine);
 
 
 
@@ -793,11 +797,11 @@ public class Car : Singleton<Car>
 
 
 
-        StopCoroutine(InvincibleHandle());
+        if (m_InvincibleRoutine != null) StopCoroutine(m_InvincibleRoutine);
 
+        m_InvincibleRoutine = InvincibleHandle();
 
-
-        StartCoroutine(InvincibleHandle());
+        StartCoroutine(m_InvincibleRoutine);
 
 
 

@@ -25,7 +25,7 @@ public class DoubleObstacle : IObstacle
             var tempIndex = Mathf.CeilToInt(collider.bounds.size.x / 2f);
             Debug.Log(tempIndex);
 
-           int tempObsIndex = Random.Range(0, (int)tempIndex);
+           int tempObsIndex = Random.Range(0, segment.WidthAmout - tempIndex + 1);
 
             float distance = segment.Distance * ratio;
 

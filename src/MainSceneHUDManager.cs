@@ -54,7 +54,7 @@ public class MainSceneHUDManager : MonoBehaviour
     public void UpdateLevel()
     {
         float needGetEnergyCrystals = GameData.CarStats.UpgradeLevelEnergyCrystals * GameData.CarStats.currentLevel;
-        if (GameData.EnergyCrystals > needGetEnergyCrystals)
+        if (GameData.EnergyCrystals > needGetEnergyCrystals && GameData.CarStats.currentLevel < GameData.CarStats.maxLevel)
         {
             AddLevel();
             UpdateUI();

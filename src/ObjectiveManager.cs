@@ -68,7 +68,7 @@ public class ObjectiveManager : MonoBehaviour
                 Debug.LogError(newobjective.Level);
 
                
-                ObjectivesInRunning.Add(Object.Instantiate(newobjective));
+                ObjectivesInRunning.Add(newobjective);
             }
             else
             {
@@ -120,6 +120,7 @@ public class ObjectiveManager : MonoBehaviour
                 break;
             }
         }
+        objectiveSeleted = Object.Instantiate(objectiveSeleted);
         objectiveSeleted.Amount = 0;
         objectiveSeleted.Level = 1;
         return objectiveSeleted;

@@ -48,6 +48,7 @@ public class ObjectiveTotalReachMileage : MonoBehaviour
             m_Objective.Amount = 0;
             m_Objective.isComplete = true;
             m_Objective.CompleteObjetive(m_Objective.DescripationContentText, UpdateCounterAmount(), "");
+            return;
         }
         m_Objective.Amount = distance; 
         m_Objective.UpdateObjective(m_Objective.DescripationContentText, UpdateCounterAmount(), "");

@@ -20,7 +20,7 @@ public class ObjetctiveTimeInSuspension : MonoBehaviour
         m_CurrentTimeInSuspension = m_Objective.Amount;
        if(string.IsNullOrEmpty(m_Objective.DescripationContentText))
         {
-            m_Objective.DescripationContentText = "在游戏总共达到" + TimeInSuspension + "m ";
+            m_Objective.DescripationContentText = "在游戏总共达到" + m_TargetTimeInSuspension + "s ";
         }
         if (string.IsNullOrEmpty(m_Objective.TitleText))
         {
@@ -49,6 +49,7 @@ public class ObjetctiveTimeInSuspension : MonoBehaviour
             m_Objective.Amount = 0;
             m_Objective.isComplete = true;
             m_Objective.CompleteObjetive(m_Objective.DescripationContentText, UpdateCounterAmount(), "");
+            return;
         }
         m_Objective.Amount = m_CurrentTimeInSuspension;
         m_Objective.UpdateObjective(m_Objective.DescripationContentText, UpdateCounterAmount(), "");

@@ -73,7 +73,7 @@ public class Road : MonoBehaviour
         segment.OnCarOut.AddListener(Singleton<Car>.Instance.OnCarOutSegment);
        Transform[] paths= segment.Paths.GetComponentsInChildren<Transform>();
         Debug.Log(paths.Length);
-        segment.StartPos = paths[0];
+        segment.StartPos = paths[1];
         segment.EndPos= paths[paths.Length-1];
         segment.transform.position = startPos;
        

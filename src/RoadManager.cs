@@ -33,7 +33,7 @@ public class RoadManager : Singleton<RoadManager>
         worldDistance =Car.transform.position.z;
         if (livingSegments.Count < LiveSegmentCount)
         {
-            if (worldDistance > Roads[m_CurrentRoadIndex].WorldDistance())
+            if (m_CurrentRoadIndex < Roads.Length - 1 && worldDistance > Roads[m_CurrentRoadIndex].WorldDistance())
             {
                 m_CurrentRoadIndex++;
             }

@@ -87,11 +87,15 @@ public class Segment : MonoBehaviour
             Debug.Log("obs0"+obstacle.GetComponent<Collider>().bounds.size.x);
             Obstacle obs = obstacle;
             Collider collider = obs.GetComponent<Collider>();
-            bool isOverlap = Physics.CheckBox(collider.bounds.center, collider.bounds.size /2, Quaternion.identity, obs.gameObject.layer);
+            bool isOverlap = Physics.CheckBox(collider.bounds.center, collider.bounds.size /2, Quaternion.identity, 1 << obs.gameObject.layer);
             if (isOverlap)
             {
                 tempIndex++;
                 tempIndex=tempIndex% WidthAmout;
+                if (tempIndex == originIndex)
+                {
+                    return -1;
+                }
                 continue;
             }
             else

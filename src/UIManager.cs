@@ -17,7 +17,7 @@ public class UIManager : MonoBehaviour
         
     }
     float  m_LastFrameTime;
-    int m_MinFps;
+    int m_MinFps = int.MaxValue;
     int m_p;
     private void Update()
     {

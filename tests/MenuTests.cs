@@ -39,6 +39,11 @@ public class MenuTests
         Hud.UpdateLevel();
         Play.OpenMenu();
         Assert.Equal(new[] { "1个", "行驶:0米", "Car Level:3级", "下一级需要150个水晶" }, Menu());
+
+        Saved(1000, 0, 10);
+        Hud.UpdateLevel();
+        Play.OpenMenu();
+        Assert.Equal(new[] { "1000个", "行驶:0米", "Car Level:10级", "下一级需要500个水晶" }, Menu());
     }
 
     [Fact]

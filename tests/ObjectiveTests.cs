@@ -63,6 +63,7 @@ public class ObjectiveTests
         Engine.Step();
         Assert.Equal(new[] { "累计里程" }, Play.Saved.ObjectivesDictKey);
         Assert.Equal(2, Play.Saved.ObjectivesDictValue[0].Level);
+        Assert.Equal(0, Play.Saved.ObjectivesDictValue[0].Amount);
         Assert.Equal(new[] { "滞空时间" }, Play.Saved.Objectives.Select(o => o.Title));
 
         Play.OpenMenu();

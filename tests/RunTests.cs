@@ -40,6 +40,7 @@ public class RunTests
         Play.Run(1);
         Assert.Equal(7.45f, car.transform.position.z - z, 0.01f);
         Assert.True(car.IsGround);
+        Assert.True(Play.Until(() => Engine.Components<DoubleObstacle>().Any(d => d.transform.position.x > 0), 5), "pairs take the right lanes too");
 
         var first = Play.Roads.livingSegments[0];
         Assert.True(Play.Until(() => car.currentSegment != first));
@@ -50,6 +51,10 @@ public class RunTests
 
         Assert.True(Play.Until(() => Play.Roads.livingSegments.Any(s => !s.name.StartsWith("Flat"))));
         Assert.True(Play.Roads.livingSegments.Last().GetStartPosition().z > 50);
+
+        Play.Roads.Roads[1].Length = 0;
+        var last = Play.Roads.livingSegments.Last();
+        Assert.True(Play.Until(() => Play.Roads.livingSegments.Last() != last, 5), "past the last road, its segments go on");
     }
 
     [Fact]
