@@ -271,7 +271,7 @@ public class Car : Singleton<Car>
 
     {
 
-        if (!Singleton<GameManager>.Instance.Running)
+        if (!GameManager.Instance.Running)
 
         {
 
@@ -329,7 +329,7 @@ public class Car : Singleton<Car>
           
 
 
-            if (Singleton<CarInputHandler>.Instance.GetCarWhetherJump())
+            if (CarInputHandler.Instance.GetCarWhetherJump())
 
 
 
@@ -391,7 +391,7 @@ public class Car : Singleton<Car>
         
 
 
-        int positionIndex = Singleton<CarInputHandler>.Instance.GetCarTargetDirectionIndex();
+        int positionIndex = CarInputHandler.Instance.GetCarTargetDirectionIndex();
 
 
 
@@ -434,7 +434,7 @@ public class Car : Singleton<Car>
 
     {
 
-        if (!Singleton<GameManager>.Instance.Running)
+        if (!GameManager.Instance.Running)
 
         {
 
@@ -521,7 +521,7 @@ public class Car : Singleton<Car>
             Debug.LogWarning("hit somethuing");
 
 
-            Singleton<GameManager>.Instance.Running = false;
+            GameManager.Instance.Running = false;
             HitSomething = true;
 
             CarHitSomething();
@@ -587,7 +587,7 @@ public class Car : Singleton<Car>
 
             {
 
-                Singleton<GameManager>.Instance.Running = false;
+                GameManager.Instance.Running = false;
 
                 HitSomething = true;
 
@@ -654,7 +654,7 @@ public class Car : Singleton<Car>
 
 
 
-            Singleton<GameManager>.Instance.Running = false;
+            GameManager.Instance.Running = false;
 
             HitSomething = true;
 
@@ -731,7 +731,7 @@ public class Car : Singleton<Car>
 
         CarPrefab.gameObject.SetActive(false);
 
-        Singleton<GameManager>.Instance.Running = false;
+        GameManager.Instance.Running = false;
 
 
         yield return new WaitForSeconds(1.5f);
@@ -756,7 +756,7 @@ public class Car : Singleton<Car>
 
 
 
-            Singleton<GameManager>.Instance.Running = true;
+            GameManager.Instance.Running = true;
 
 
 
@@ -771,7 +771,7 @@ public class Car : Singleton<Car>
 
             FindObjectOfType<ObjectiveManager>().SaveData();
             Debug.LogError("GameOver!!!!");
-            Singleton<GameManager>.Instance.GameOver();
+            GameManager.Instance.GameOver();
 
             
 
@@ -807,7 +807,7 @@ public class Car : Singleton<Car>
 
 
 
-        Segment currentSegment = Singleton<RoadManager>.Instance.livingSegments[0];
+        Segment currentSegment = RoadManager.Instance.livingSegments[0];
 
 
 
@@ -913,7 +913,7 @@ public class Car : Singleton<Car>
 
 
 
-            Singleton<GameManager>.Instance.Running = false;
+            GameManager.Instance.Running = false;
 
 
 

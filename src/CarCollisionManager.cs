@@ -9,7 +9,7 @@ public class CarCollisionManager : MonoBehaviour
     public void Start()
     {
 
-        m_GameManager = Singleton<GameManager>.Instance;
+        m_GameManager = GameManager.Instance;
     }
 
     /// <summary>
@@ -20,7 +20,7 @@ public class CarCollisionManager : MonoBehaviour
         if(other.tag == "Coin")
         {
 
-            Singleton<Car>.Instance.AudioSource.PlayOneShot(Singleton<Car>.Instance.CoinAudio);
+            Car.Instance.AudioSource.PlayOneShot(Car.Instance.CoinAudio);
 
             m_GameManager.AmountOfCoin++;
         }

@@ -45,8 +45,8 @@ public class GameManager : Singleton<GameManager>
 
             StartGame();
 
-            m_Car.CarStats.Init(Singleton<GameManager>.Instance.GameData.CarStats);
-            Debug.Log(Singleton<GameManager>.Instance.GameData.CarStats.currentSpeed + "-" + Singleton<GameManager>.Instance.GameData.CarStats.minSpeed);
+            m_Car.CarStats.Init(GameData.CarStats);
+            Debug.Log(GameData.CarStats.currentSpeed + "-" + GameData.CarStats.minSpeed);
 
             // Speed comes from the saved stats scaled by level, and the run starts only after
             // DelayTimeOfStartGame.

@@ -129,6 +129,6 @@ public class ObjectiveManager : MonoBehaviour
     {
         Car car = FindObjectOfType<Car>();
         Debug.Log("Count" + ObjectivesInRunning.Count);
-        SaveDateHandler.SaveGameData(ObjectivesInRunning, car,Singleton<GameManager>.Instance);
+        SaveDateHandler.SaveGameData(ObjectivesInRunning, car,GameManager.Instance);
     }
 }

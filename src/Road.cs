@@ -69,15 +69,15 @@ public class Road : MonoBehaviour
     {
         // Spawn random segment;
         Segment segment = Instantiate(Segments[Random.Range(0, Segments.Length)]);
-        segment.OnCarEnter.AddListener(Singleton<Car>.Instance.OnCarEnterSegment);
-        segment.OnCarOut.AddListener(Singleton<Car>.Instance.OnCarOutSegment);
+        segment.OnCarEnter.AddListener(Car.Instance.OnCarEnterSegment);
+        segment.OnCarOut.AddListener(Car.Instance.OnCarOutSegment);
        Transform[] paths= segment.Paths.GetComponentsInChildren<Transform>();
         Debug.Log(paths.Length);
         segment.StartPos = paths[1];
         segment.EndPos= paths[paths.Length-1];
         segment.transform.position = startPos;
        
-        Singleton<RoadManager>.Instance.livingSegments.Add(segment);
+        RoadManager.Instance.livingSegments.Add(segment);
         return segment;
 
     }

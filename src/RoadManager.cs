@@ -105,9 +105,9 @@ public class RoadManager : Singleton<RoadManager>
         if(newSegment==null)
         {
             newSegment = Object.Instantiate(targetSegment);
-            newSegment.OnCarEnter.AddListener(Singleton<Car>.Instance.OnCarEnterSegment);
-            newSegment.OnCarTrasition.AddListener(Singleton<Car>.Instance.OnCarTransitionSegment);
-            newSegment.OnCarOut.AddListener(Singleton<Car>.Instance.OnCarOutSegment);
+            newSegment.OnCarEnter.AddListener(Car.Instance.OnCarEnterSegment);
+            newSegment.OnCarTrasition.AddListener(Car.Instance.OnCarTransitionSegment);
+            newSegment.OnCarOut.AddListener(Car.Instance.OnCarOutSegment);
         }
        
         newSegment.StartPos = newSegment.Paths.GetChild(0);

@@ -13,35 +13,35 @@ public static class SaveDateHandler
     }
     public static void SaveGameData(List<Objective> objectives, CarStats carStats, SaveData data)
     {
-        Singleton<GameManager>.Instance.GameData.Objectives.Clear();
+        GameManager.Instance.GameData.Objectives.Clear();
         for (int i = 0; i < objectives.Count; i++)
         {
             //更新
             if (objectives[i].isComplete)
             {
-                if (!Singleton<GameManager>.Instance.GameData.ObjectivesDict.ContainsKey(objectives[i].TitleText))
+                if (!GameManager.Instance.GameData.ObjectivesDict.ContainsKey(objectives[i].TitleText))
                 {
-                    Singleton<GameManager>.Instance.GameData.ObjectivesDictKey.Add
+                    GameManager.Instance.GameData.ObjectivesDictKey.Add
                         (
                         objectives[i].TitleText
                         );
-                    Singleton<GameManager>.Instance.GameData.ObjectivesDictValue.Add
+                    GameManager.Instance.GameData.ObjectivesDictValue.Add
                       (
                       new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level)
                       );
-                    Singleton<GameManager>.Instance.GameData.ObjectivesDict.Add
+                    GameManager.Instance.GameData.ObjectivesDict.Add
                         (
                         objectives[i].TitleText,
                         new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level)
                         );
                     
                 }
-                for (int k = 0; k < Singleton<GameManager>.Instance.GameData.ObjectivesDictValue.Count; k++)
+                for (int k = 0; k < GameManager.Instance.GameData.ObjectivesDictValue.Count; k++)
                 {
 
-                    if (Singleton<GameManager>.Instance.GameData.ObjectivesDictValue[k].Title == objectives[i].TitleText)
+                    if (GameManager.Instance.GameData.ObjectivesDictValue[k].Title == objectives[i].TitleText)
                     {
-                        Singleton<GameManager>.Instance.GameData.ObjectivesDictValue[k].Level = objectives[i].Level;
+                        GameManager.Instance.GameData.ObjectivesDictValue[k].Level = objectives[i].Level;
                         break;
                     }
                 }
@@ -49,9 +49,9 @@ public static class SaveDateHandler
             else
             {
                 bool canBeAdd = true;
-                for (int j = 0; j < Singleton<GameManager>.Instance.GameData.Objectives.Count; j++)
+                for (int j = 0; j < GameManager.Instance.GameData.Objectives.Count; j++)
                 {
-                    if (Singleton<GameManager>.Instance.GameData.Objectives[j].Title == objectives[i].TitleText)
+                    if (GameManager.Instance.GameData.Objectives[j].Title == objectives[i].TitleText)
                     {
                         canBeAdd = false;
                         break;
@@ -59,15 +59,15 @@ public static class SaveDateHandler
                 }
                 if (canBeAdd)
                 {
-                    Singleton<GameManager>.Instance.GameData.Objectives.Add(new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level));
+                    GameManager.Instance.GameData.Objectives.Add(new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level));
                 }
             }
         }
-        Singleton<GameManager>.Instance.GameData.CarStats = carStats;
-        Singleton<GameManager>.Instance.GameData.EnergyCrystals = data.EnergyCrystals;
+        GameManager.Instance.GameData.CarStats = carStats;
+        GameManager.Instance.GameData.EnergyCrystals = data.EnergyCrystals;
         
         
-        var json = JsonUtility.ToJson(Singleton<GameManager>.Instance.GameData);
+        var json = JsonUtility.ToJson(GameManager.Instance.GameData);
         SaveData saveData = JsonUtility.FromJson<SaveData>(json);
         Debug.LogWarning(json);
         for (int i = 0; i < saveData.Objectives.Count; i++)
@@ -79,35 +79,35 @@ public static class SaveDateHandler
     public static void SaveGameData(List<Objective> objectives, Car car, GameManager gameManager)
     {
         CarStats carStats = car.CarStats;
-        Singleton<GameManager>.Instance.GameData.Objectives.Clear();
+        GameManager.Instance.GameData.Objectives.Clear();
         for (int i = 0; i < objectives.Count; i++)
         {
             //更新
             if (objectives[i].isComplete)
             {
-                if (!Singleton<GameManager>.Instance.GameData.ObjectivesDict.ContainsKey(objectives[i].TitleText))
+                if (!GameManager.Instance.GameData.ObjectivesDict.ContainsKey(objectives[i].TitleText))
                 {
-                    Singleton<GameManager>.Instance.GameData.ObjectivesDictKey.Add
+                    GameManager.Instance.GameData.ObjectivesDictKey.Add
                         (
                         objectives[i].TitleText
                         );
-                    Singleton<GameManager>.Instance.GameData.ObjectivesDictValue.Add
+                    GameManager.Instance.GameData.ObjectivesDictValue.Add
                       (
                       new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level)
                       );
-                    Singleton<GameManager>.Instance.GameData.ObjectivesDict.Add
+                    GameManager.Instance.GameData.ObjectivesDict.Add
                         (
                         objectives[i].TitleText,
                         new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level)
                         );
                     
                 }
-                for (int k = 0; k < Singleton<GameManager>.Instance.GameData.ObjectivesDictValue.Count; k++)
+                for (int k = 0; k < GameManager.Instance.GameData.ObjectivesDictValue.Count; k++)
                 {
 
-                    if (Singleton<GameManager>.Instance.GameData.ObjectivesDictValue[k].Title == objectives[i].TitleText)
+                    if (GameManager.Instance.GameData.ObjectivesDictValue[k].Title == objectives[i].TitleText)
                     {
-                        Singleton<GameManager>.Instance.GameData.ObjectivesDictValue[k].Level = objectives[i].Level;
+                        GameManager.Instance.GameData.ObjectivesDictValue[k].Level = objectives[i].Level;
                         break;
                     }
                 }
@@ -116,9 +116,9 @@ public static class SaveDateHandler
             else
             {
                 bool canBeAdd = true;
-                for (int j = 0; j < Singleton<GameManager>.Instance.GameData.Objectives.Count; j++)
+                for (int j = 0; j < GameManager.Instance.GameData.Objectives.Count; j++)
                 {
-                    if (Singleton<GameManager>.Instance.GameData.Objectives[j].Title == objectives[i].TitleText)
+                    if (GameManager.Instance.GameData.Objectives[j].Title == objectives[i].TitleText)
                     {
                         canBeAdd = false;
                         break;
@@ -126,14 +126,14 @@ public static class SaveDateHandler
                 }
                 if (canBeAdd)
                 {
-                    Singleton<GameManager>.Instance.GameData.Objectives.Add(new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level));
+                    GameManager.Instance.GameData.Objectives.Add(new ObjectiveData(objectives[i].TitleText, objectives[i].Amount, objectives[i].Level));
                 }
             }
         }
-        Singleton<GameManager>.Instance.GameData.EnergyCrystals += gameManager.AmountOfCoin;
-        Singleton<GameManager>.Instance.GameData.TotalMileage += (int)car.transform.position.z;
+        GameManager.Instance.GameData.EnergyCrystals += gameManager.AmountOfCoin;
+        GameManager.Instance.GameData.TotalMileage += (int)car.transform.position.z;
 
-        var json = JsonUtility.ToJson(Singleton<GameManager>.Instance.GameData);
+        var json = JsonUtility.ToJson(GameManager.Instance.GameData);
         SaveData saveData = JsonUtility.FromJson<SaveData>(json);
         
         Debug.LogWarning(json);

@@ -10,7 +10,7 @@ public class UIManager : MonoBehaviour
     
     void Start()
     {
-        m_GameManager = Singleton<GameManager>.Instance;
+        m_GameManager = GameManager.Instance;
         m_Car=FindObjectOfType<Car>();
 
         InvokeRepeating("Update1", 1, 1);
