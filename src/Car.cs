@@ -179,8 +179,6 @@ public class Car : Singleton<Car>
         // shield sequence.
         OnHitSomething += OnCarHitSomething;
 
-        FindObjectOfType<RoadManager>();
-
     }
 
 

@@ -65,7 +65,6 @@ public class DoubleObstacle : IObstacle
     void Awake()
     {
         collider = GetComponent<Collider>();
-        var tempIndex = Mathf.CeilToInt(collider.bounds.size.x / 2f);
 
 
 

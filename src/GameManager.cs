@@ -106,10 +106,6 @@ public class GameManager : Singleton<GameManager>
 
         m_RoadManager.InitRoad();
 
-
-
-        var objective = FindObjectOfType<ObjectiveManager>();
-
     }
 
 

@@ -13,8 +13,7 @@ public class ObjectiveManager : MonoBehaviour
         m_GameManager = FindObjectOfType<GameManager>();
         if (m_GameManager.GameData != null)
         {
-            SaveData gameData = m_GameManager.GameData;
-            SpawnObjectives(gameData);
+            SpawnObjectives(m_GameManager.GameData);
         }
     }
 
@@ -93,7 +92,6 @@ public class ObjectiveManager : MonoBehaviour
             SaveData();
             Debug.Log("Save Count" + ObjectivesInRunning.Count);
         }
-        Car m_Car=FindObjectOfType<Car>();
     }
 
     public Objective SpawnNewObjective()

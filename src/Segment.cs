@@ -85,9 +85,8 @@ public class Segment : MonoBehaviour
         while (true)
         {
             Debug.Log("obs0"+obstacle.GetComponent<Collider>().bounds.size.x);
-            Obstacle obs = obstacle;
-            Collider collider = obs.GetComponent<Collider>();
-            bool isOverlap = Physics.CheckBox(collider.bounds.center, collider.bounds.size /2, Quaternion.identity, 1 << obs.gameObject.layer);
+            Collider collider = obstacle.GetComponent<Collider>();
+            bool isOverlap = Physics.CheckBox(collider.bounds.center, collider.bounds.size /2, Quaternion.identity, 1 << obstacle.gameObject.layer);
             if (isOverlap)
             {
                 tempIndex++;
