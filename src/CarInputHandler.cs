@@ -14,7 +14,7 @@ public class CarInputHandler : Singleton<CarInputHandler>
 
       bool isWipping;
       Vector2 m_StartTouch;
-    float timeSincejump;
+    float m_LastSwipeJumpTime;
     private void Start()
 
     {
@@ -166,7 +166,7 @@ public class CarInputHandler : Singleton<CarInputHandler>
 
     {
 
-        if((Time.time - timeSincejump) > touchThreshold && (Input.touchCount > 0))
+        if((Time.time - m_LastSwipeJumpTime) > touchThreshold && (Input.touchCount > 0))
         {
 
 
@@ -254,7 +254,7 @@ public class CarInputHandler : Singleton<CarInputHandler>
                     {
                         isWipping = false;
 
-                        timeSincejump = Time.time;
+                        m_LastSwipeJumpTime = Time.time;
 
                         return true;
                     }

@@ -19,21 +19,21 @@ public class DoubleObstacle : IObstacle
         for(int i = 0; i < MaxAmountSingleLine; i ++)
         {
 
-            GameObject temp = Instantiate(this.gameObject, segment.transform);
-            collider = temp.GetComponent<Collider>();
+            GameObject obstacle = Instantiate(this.gameObject, segment.transform);
+            collider = obstacle.GetComponent<Collider>();
             // The number of 2-unit lanes the obstacle spans, rounded up.
-            var tempIndex = Mathf.CeilToInt(collider.bounds.size.x / 2f);
-            Debug.Log(tempIndex);
+            var laneSpan = Mathf.CeilToInt(collider.bounds.size.x / 2f);
+            Debug.Log(laneSpan);
 
-           int tempObsIndex = Random.Range(0, segment.WidthAmout - tempIndex + 1);
+           int laneIndex = Random.Range(0, segment.WidthAmout - laneSpan + 1);
 
             float distance = segment.Distance * ratio;
 
             // Lanes are 2 units apart and centred on the segment. With width 5 and span 2, index 0
             // gives an x offset of (0 − 1.5) × 2 = −3.
-            temp.transform.position = segment.GetStartPosition() + (Vector3.right * ((tempObsIndex - ( (segment.WidthAmout - tempIndex) / 2f)) * 2f)) + (Vector3.forward * distance) + (Vector3.up * segment.Height);
+            obstacle.transform.position = segment.GetStartPosition() + (Vector3.right * ((laneIndex - ( (segment.WidthAmout - laneSpan) / 2f)) * 2f)) + (Vector3.forward * distance) + (Vector3.up * segment.Height);
 
-            segment.obstacles.Add(temp);
+            segment.obstacles.Add(obstacle);
         }
     }
 

@@ -134,10 +134,10 @@ public class GameManager : Singleton<GameManager>
     {
         this.GameOverPrefab.SetActive(true);
 
-        StartCoroutine(GameOv());
+        StartCoroutine(GameOverHandle());
     }
 
-    IEnumerator GameOv()
+    IEnumerator GameOverHandle()
     {
         yield return new WaitForSeconds(2);
 

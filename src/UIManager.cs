@@ -13,28 +13,28 @@ public class UIManager : MonoBehaviour
         m_GameManager = GameManager.Instance;
         m_Car=FindObjectOfType<Car>();
 
-        InvokeRepeating("Update1", 1, 1);
+        InvokeRepeating("UpdateTexts", 1, 1);
         
     }
     float  m_LastFrameTime;
     int m_MinFps = int.MaxValue;
-    int m_p;
+    int m_LastLowFps;
     private void Update()
     {
-        int player=(int)(1 / (Time.time - m_LastFrameTime));
+        int fps=(int)(1 / (Time.time - m_LastFrameTime));
 
-        if (player < 10)
+        if (fps < 10)
         {
-            m_p = player;
-            m_MinFps = player;
+            m_LastLowFps = fps;
+            m_MinFps = fps;
         }
-        if (player < m_MinFps)
+        if (fps < m_MinFps)
         {
-             m_MinFps = player;
+             m_MinFps = fps;
         }
         m_LastFrameTime = Time.time;
     }
-    private void Update1()
+    private void UpdateTexts()
     {
         
         MileageText.text = ((int)m_Car.transform.position.z).ToString()+"m";
