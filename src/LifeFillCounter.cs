@@ -25,7 +25,7 @@ public class LifeFillCounter : MonoBehaviour
 
     {
 
-        FillAmountText.fillAmount = m_Car.CarStats.currentLife / 3;
+        FillAmountText.fillAmount = m_Car.CarStats.currentLife / m_Car.CarStats.maxLife;
 
     }
 

@@ -61,7 +61,7 @@ public class ObjectiveToast : MonoBehaviour
         {
             LayoutGroup.padding.left = (int)FadeOutCurve.Evaluate(Mathf.Clamp01((elapsedSinceTime- completeDelay) / FadeOutDurationTime));
 
-            CanvasGroup.alpha = 1f - Mathf.Clamp01((elapsedSinceTime - completeDelay) / FadeOutDurationTime); ;
+            CanvasGroup.alpha = 1f - Mathf.Clamp01((elapsedSinceTime - completeDelay) / FadeOutDurationTime);
 
         }
         else if (elapsedSinceTime - completeDelay > FadeOutDurationTime && m_IsFadeOut)
