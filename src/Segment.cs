@@ -81,7 +81,7 @@ public class Segment : MonoBehaviour
 
         int originIndex= Random.Range(0, WidthAmout);
         int tempIndex= originIndex;
-        float ocw = 1;//obstacleColliderWidth
+        float obstacleColliderWidth = 1;
         while (true)
         {
             Debug.Log("obs0"+obstacle.GetComponent<Collider>().bounds.size.x);
@@ -102,7 +102,7 @@ public class Segment : MonoBehaviour
                 int index = tempIndex - WidthAmout / 2;
                 if (Mathf.Abs(index) + 1 <= WidthAmout / 2)
                 {
-                    Debug.Log("obs0obswidth" + Mathf.Abs(index) + ":" + ocw + "roadWidth" + WidthAmout / 2);
+                    Debug.Log("obs0obswidth" + Mathf.Abs(index) + ":" + obstacleColliderWidth + "roadWidth" + WidthAmout / 2);
                     return index;
                    
                 }
